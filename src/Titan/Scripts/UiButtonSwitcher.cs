@@ -1,0 +1,39 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UiButtonSwitcher : MonoBehaviour
+{
+	[SerializeField] int itsOnCursor;
+	[SerializeField] int itsOffCursor;
+
+	Button itsButton;
+	MouseClickReceiver itsMouseClickReceiver;
+
+	void Awake()
+	{
+		if(!itsButton)
+		{
+			Setup();
+			if(itsMouseClickReceiver)
+			{
+				itsMouseClickReceiver.SetTargetType(itsButton.interactable ? itsOnCursor : itsOffCursor);
+			}
+		}
+	}
+
+	public void SetInteractable(bool theValue)
+	{
+		if(!itsButton) Setup();
+		itsButton.interactable = theValue;
+		if(itsMouseClickReceiver)
+		{
+			itsMouseClickReceiver.SetTargetType(theValue ? itsOnCursor : itsOffCursor);
+		}
+	}
+
+	public void Setup()
+	{
+		itsButton = GetComponent<Button>();
+		itsMouseClickReceiver = GetComponent<MouseClickReceiver>();
+	}
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UiToggleSwitcher : MonoBehaviour
+{
+	[SerializeField] int itsOnCursor;
+	[SerializeField] int itsOffCursor;
+
+	Toggle itsToggle;
+	MouseClickReceiver itsMouseClickReceiver;
+
+	void Awake()
+	{
+		if(!itsToggle)
+		{
+			Setup();
+			if(itsMouseClickReceiver)
+			{
+				itsMouseClickReceiver.SetTargetType(itsToggle.interactable ? itsOnCursor : itsOffCursor);
+			}
+		}
+	}
+
+	public void SetInteractable(bool theValue)
+	{
+		if(!itsToggle) Setup();
+		itsToggle.interactable = theValue;
+		if(itsMouseClickReceiver)
+		{
+			itsMouseClickReceiver.SetTargetType(theValue ? itsOnCursor : itsOffCursor);
+		}
+	}
+
+	public void SetIsOn(bool theValue)
+	{
+		if(!itsToggle) Setup();
+		itsToggle.SetIsOnWithoutNotify(theValue);
+	}
+
+	public bool RefIsOn()
+	{
+		return itsToggle.isOn;
+	}
+
+	public void Setup()
+	{
+		itsToggle = GetComponent<Toggle>();
+		itsMouseClickReceiver = transform.GetComponent<MouseClickReceiver>();
+		if(!itsMouseClickReceiver)
+			itsMouseClickReceiver = transform.Find("Background").GetComponent<MouseClickReceiver>();
+	}
+}
