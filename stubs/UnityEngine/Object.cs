@@ -158,8 +158,20 @@ namespace UnityEngine
 		public Vector3 localScale { get; set; } = new Vector3(1f, 1f, 1f);
 		public int childCount => children.Count;
 
-		public Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
-		public Vector3 position => parent == null ? localPosition : parent.position + Vector3.Scale(parent.lossyScale, localPosition);
+		public Vector3 lossyScale => parent is null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
+
+		public Vector3 position
+		{
+			get
+			{
+				var aPosition = localPosition;
+				for(var aTransform = parent; !(aTransform is null); aTransform = aTransform.parent)
+				{
+					aPosition = aTransform.localPosition + Vector3.Scale(aTransform.localScale, aPosition);
+				}
+				return aPosition;
+			}
+		}
 
 		public Transform GetChild(int theIndex) => children[theIndex];
 		public Transform Find(string theName) => children.FirstOrDefault(c => c.gameObject.name == theName);
@@ -214,7 +226,8 @@ namespace UnityEngine
 		}
 
 		internal static readonly List<Routine> routines = new List<Routine>();
-		static readonly List<MonoBehaviour> itsScripts = new List<MonoBehaviour>();
+		static readonly List<MonoBehaviour> itsStarting = new List<MonoBehaviour>();
+		static readonly List<MonoBehaviour> itsUpdating = new List<MonoBehaviour>();
 		static int itsFrame;
 		static double itsTime;
 
@@ -232,7 +245,7 @@ namespace UnityEngine
 				if(!aScript.awoken)
 				{
 					aScript.awoken = true;
-					itsScripts.Add(aScript);
+					itsStarting.Add(aScript);
 					Send(aScript, "Awake");
 				}
 			}
@@ -242,8 +255,19 @@ namespace UnityEngine
 			}
 		}
 
-		static object Send(MonoBehaviour theScript, string theMessage) =>
-			theScript.GetType().GetMethod(theMessage, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes)?.Invoke(theScript, null);
+		static readonly Dictionary<(Type, string), MethodInfo> itsMessages = new Dictionary<(Type, string), MethodInfo>();
+
+		static MethodInfo Message(MonoBehaviour theScript, string theMessage)
+		{
+			var aKey = (theScript.GetType(), theMessage);
+			if(!itsMessages.TryGetValue(aKey, out var aMethod))
+			{
+				itsMessages[aKey] = aMethod = aKey.Item1.GetMethod(theMessage, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
+			}
+			return aMethod;
+		}
+
+		static object Send(MonoBehaviour theScript, string theMessage) => Message(theScript, theMessage)?.Invoke(theScript, null);
 
 		static bool Live(MonoBehaviour theScript) => theScript && theScript.gameObject.activeInHierarchy;
 
@@ -272,21 +296,26 @@ namespace UnityEngine
 			itsFrame++;
 			itsTime += theDeltaTime;
 			Time.deltaTime = theDeltaTime;
-			itsScripts.RemoveAll(s => !s);
-			foreach(var aScript in itsScripts.ToArray())
+			foreach(var aScript in itsStarting.ToArray())
 			{
-				if(Live(aScript) && aScript.enabled && !aScript.started)
+				if(Live(aScript) && aScript.enabled)
 				{
 					aScript.started = true;
+					if(Message(aScript, "Update") != null)
+					{
+						itsUpdating.Add(aScript);
+					}
 					if(Send(aScript, "Start") is IEnumerator aBody)
 					{
 						aScript.StartCoroutine(aBody);
 					}
 				}
 			}
-			foreach(var aScript in itsScripts.ToArray())
+			itsStarting.RemoveAll(s => !s || s.started);
+			itsUpdating.RemoveAll(s => !s);
+			foreach(var aScript in itsUpdating.ToArray())
 			{
-				if(Live(aScript) && aScript.enabled && aScript.started)
+				if(Live(aScript) && aScript.enabled)
 				{
 					Send(aScript, "Update");
 				}

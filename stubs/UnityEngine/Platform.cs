@@ -93,9 +93,9 @@ namespace UnityEngine
 
 		internal override bool Contains(float x, float y)
 		{
-			var aScale = transform.lossyScale;
-			return Math.Abs(x - transform.position.x - offset.x * aScale.x) <= size.x * aScale.x / 2f &&
-				Math.Abs(y - transform.position.y - offset.y * aScale.y) <= size.y * aScale.y / 2f;
+			Vector3 aScale = transform.lossyScale, aCenter = transform.position;
+			return Math.Abs(x - aCenter.x - offset.x * aScale.x) <= size.x * aScale.x / 2f &&
+				Math.Abs(y - aCenter.y - offset.y * aScale.y) <= size.y * aScale.y / 2f;
 		}
 	}
 
@@ -105,8 +105,8 @@ namespace UnityEngine
 
 		internal override bool Contains(float x, float y)
 		{
-			var aScale = transform.lossyScale;
-			float dx = (x - transform.position.x) / aScale.x - offset.x, dy = (y - transform.position.y) / aScale.y - offset.y;
+			Vector3 aScale = transform.lossyScale, aCenter = transform.position;
+			float dx = (x - aCenter.x) / aScale.x - offset.x, dy = (y - aCenter.y) / aScale.y - offset.y;
 			return dx * dx + dy * dy <= radius * radius;
 		}
 	}
@@ -114,9 +114,19 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		// The front-most (lowest z) enabled collider of an active object at the point.
-		public static Collider2D OverlapPoint(Vector2 thePoint) =>
-			Collider2D.all.Where(c => c && c.enabled && c.gameObject.activeInHierarchy && c.Contains(thePoint.x, thePoint.y))
-				.OrderBy(c => c.transform.position.z).FirstOrDefault();
+		public static Collider2D OverlapPoint(Vector2 thePoint)
+		{
+			Collider2D aFront = null;
+			foreach(var aCollider in Collider2D.all)
+			{
+				if(aCollider.enabled && aCollider && aCollider.Contains(thePoint.x, thePoint.y) && aCollider.gameObject.activeInHierarchy &&
+					(aFront is null || aCollider.transform.position.z < aFront.transform.position.z))
+				{
+					aFront = aCollider;
+				}
+			}
+			return aFront;
+		}
 	}
 
 	public enum CursorMode { Auto }

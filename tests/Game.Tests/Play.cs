@@ -24,6 +24,9 @@ public static class Play
 
 	public static string NewPrefs() => Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid() + ".txt");
 
+	// Each "show" in the output.
+	public static string[] Shows(string theOutput) => ("\n" + theOutput).Split("\nwindow ").Skip(1).Select(s => "window " + s).ToArray();
+
 	// The last "show" in the output, split into lines.
 	public static string[] LastShow(string theOutput) => theOutput[theOutput.LastIndexOf("window ")..].Split('\n');
 
