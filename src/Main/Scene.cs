@@ -48,6 +48,8 @@ public static class Scene
 		var aPanel = Picture(theName, theParent, 0f, 0f).gameObject;
 		if(isBlocking)
 		{
+			//In front of the canvas's other children, as the last sibling would be drawn
+			aPanel.transform.localPosition = new Vector3(0f, 0f, -2f);
 			aPanel.AddComponent<BoxCollider2D>().size = new Vector2(4000f, 4000f);
 		}
 		aPanel.SetActive(false);

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests;
 
-// The six classes that were missing, on objects of their own in this process (no scene).
+// The six classes that were missing, and the fader, on objects of their own in this process (no scene).
 public class PartsTests
 {
 	static T Make<T>(string theName, float x = 0f, float y = 0f, float z = 0f) where T : Component
@@ -113,5 +113,33 @@ public class PartsTests
 		ScreenManager.FullScreenWindow(1);
 		Assert.Equal(aCount + 2, ScreenManager.RefCheckCount());
 		Assert.True(ScreenManager.RefFullScreen());
+	}
+
+	[Fact]
+	public void FaderRefusesAFadeWhileOneRunsAndCallsBackAtOnce()
+	{
+		var aFader = new GameObject("Fader");
+		aFader.SetActive(false);
+		aFader.AddComponent<Image>();
+		aFader.AddComponent<GlobalFader>();
+		aFader.SetActive(true);
+		StandIn.Frame(0.1f);
+		StandIn.Frame(0.1f);
+		var aDone = new List<string>();
+
+		GlobalFader.FadeIn(0.5f, () => aDone.Add("in"));
+		GlobalFader.FadeIn(0.5f, () => aDone.Add("in again"));
+		GlobalFader.FadeOut(0.5f, () => aDone.Add("out"));
+		GlobalFader.FadeColor(0.5f, new Color(0f, 0f, 0f), () => aDone.Add("colour"));
+		Assert.Equal(new[] { "in again", "out", "colour" }, aDone);
+
+		for(int o = 0; o < 10; ++o)
+		{
+			StandIn.Frame(0.1f);
+		}
+		Assert.Equal("in", aDone.Last());
+		Assert.False(aFader.GetComponent<Image>().enabled);
+		GlobalFader.FadeIn(0.5f, () => aDone.Add("in when open"));
+		Assert.Equal("in when open", aDone.Last());
 	}
 }
