@@ -110,6 +110,9 @@ public static class Program
 			Console.WriteLine("cannot use " + theName + ": " + aReason);
 			return 0;
 		}
+		//The mouse pressed on the control, as for a click or the start of a drag
+		var aPixel = Camera.main.WorldToScreenPoint(aControl.transform.position);
+		StandIn.Mouse(aPixel.x, aPixel.y, 0);
 		aAction();
 		return 1;
 	}
