@@ -33,9 +33,10 @@ public static class Play
 	// The 24 field rows of the last show, top row first: pieces, two spaces, colour letters.
 	public static string[] Field(string theOutput) => LastShow(theOutput)[3..27];
 
-	// The line of a UI object in the last show, without its position.
-	public static string Ui(string theOutput, string theName) =>
-		LastShow(theOutput).Select(l => l.Trim()).First(l => l.StartsWith(theName + " @")) is var l && l.Contains(": ") ? l[(l.IndexOf(": ") + 2)..] : "";
+	// What a UI object shows in the last show (the first of that name after the object named "theAfter").
+	public static string Ui(string theOutput, string theName, string theAfter = null) =>
+		LastShow(theOutput).Select(l => l.Trim()).SkipWhile(l => theAfter != null && !l.StartsWith(theAfter + " @"))
+			.First(l => l.StartsWith(theName + " @")) is var l && l.Contains(": ") ? l[(l.IndexOf(": ") + 2)..] : "";
 
 	public static string Count(string theOutput) =>
 		string.Concat(new[] { "Digit0", "Digit1", "Digit2" }.Select(d => Ui(theOutput, d)).Where(s => s != "").Select(s => s[6]));
