@@ -160,7 +160,7 @@ public static class Program
 				var aFace = aCells[x, y].transform.Find("CellFace").GetComponent<SpriteRenderer>();
 				char aLetter = (char)('A' + aCells[x, y].RefColor());
 				int aTurn = ((int)Math.Round(aFace.transform.localEulerAngles.z / 90f) % 4 + 4) % 4;
-				aPieces += !aFace.enabled ? ' ' : aFace.sprite == GameSpriteProvider.GetLoop()[0] ? "─│"[aTurn % 2] : "┐┌└┘"[aTurn];
+				aPieces += !aFace.enabled || !aFace.sprite ? ' ' : aFace.sprite == GameSpriteProvider.GetLoop()[0] ? "─│"[aTurn % 2] : "┐┌└┘"[aTurn];
 				aColors += aFace.enabled ? aLetter : '.';
 				aLegend[aLetter] = Hex(aFace.color);
 			}
