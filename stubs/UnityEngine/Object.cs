@@ -84,7 +84,7 @@ namespace UnityEngine
 			{
 				foreach(var aField in aType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if(!aField.IsNotSerialized && (aType.Assembly == typeof(Object).Assembly || aField.IsPublic || aField.IsDefined(typeof(SerializeField))))
+					if(!aField.IsDefined(typeof(NonSerializedAttribute)) && (aType.Assembly == typeof(Object).Assembly || aField.IsPublic || aField.IsDefined(typeof(SerializeField))))
 					{
 						aField.SetValue(theCopy, Map(aField.GetValue(theSource)));
 					}
