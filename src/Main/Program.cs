@@ -181,8 +181,8 @@ public static class Program
 		var aImage = theTransform.GetComponent<Image>();
 		if(aImage && aImage.enabled)
 		{
-			var c = aImage.color;
-			aParts.Add(SpriteName(aImage.sprite) + (c.r == 1f && c.g == 1f && c.b == 1f ? "" : " " + Hex(c)));
+			var aColor = aImage.color;
+			aParts.Add(SpriteName(aImage.sprite) + (aColor.r == 1f && aColor.g == 1f && aColor.b == 1f ? "" : " " + Hex(aColor)));
 		}
 		var aText = theTransform.GetComponent<Text>()?.text ?? theTransform.GetComponent<TextMeshProUGUI>()?.text;
 		if(aText != null)
@@ -195,8 +195,8 @@ public static class Program
 			aParts.Add((aControl is Toggle t ? (t.isOn ? "on, " : "off, ") : aControl is Slider s ? "value " + s.value + ", " : "") +
 				(aControl.interactable ? "interactable" : "not interactable"));
 		}
-		var p = Camera.main.WorldToScreenPoint(theTransform.position);
-		Console.WriteLine(new string(' ', 2 * theDepth) + theTransform.gameObject.name + " @" + Math.Round(p.x) + "," + Math.Round(p.y) +
+		var aPixel = Camera.main.WorldToScreenPoint(theTransform.position);
+		Console.WriteLine(new string(' ', 2 * theDepth) + theTransform.gameObject.name + " @" + Math.Round(aPixel.x) + "," + Math.Round(aPixel.y) +
 			(aParts.Count == 0 ? "" : ": " + string.Join(", ", aParts)));
 		for(int o = 0; o < theTransform.childCount; ++o)
 		{
@@ -220,7 +220,7 @@ public static class Program
 				return aGetter.Name.Substring(3) + (0 <= aIndex ? "[" + aIndex + "]" : "");
 			}
 		}
-		var r = theSprite.rect;
-		return "cut " + r.x + "," + r.y + " " + r.width + "×" + r.height;
+		var aRect = theSprite.rect;
+		return "cut " + aRect.x + "," + aRect.y + " " + aRect.width + "×" + aRect.height;
 	}
 }

@@ -125,8 +125,8 @@ public static class Scene
 		aShield.SetActive(false);
 
 		var aCanvas = Node("Canvas", null, 0f, 0f, -2f);
-		var c = aCanvas.transform;
-		c.localScale = new Vector3(1f / 24f, 1f / 24f, 1f / 24f);
+		var aCanvasT = aCanvas.transform;
+		aCanvasT.localScale = new Vector3(1f / 24f, 1f / 24f, 1f / 24f);
 		aCanvas.AddComponent<GameUiSetup>();
 		var aHelp = aCanvas.AddComponent<HelpManager>();
 		var aTabs = aCanvas.AddComponent<UiTabButton>();
@@ -139,37 +139,37 @@ public static class Scene
 		Set(aCanvas.AddComponent<LoopAudio>(), "itsVolume", 0.5f);
 		var aSizeSelector = aCanvas.AddComponent<ScreenSizeSelectorTg>();
 
-		Picture("GameTitle", c, -470f, 300f);
-		Node("GameVersion", c, -470f, 250f).AddComponent<TextMeshProUGUI>();
-		var aCount = Node("LoopCount", c, -470f, 150f);
+		Picture("GameTitle", aCanvasT, -470f, 300f);
+		Node("GameVersion", aCanvasT, -470f, 250f).AddComponent<TextMeshProUGUI>();
+		var aCount = Node("LoopCount", aCanvasT, -470f, 150f);
 		aCount.AddComponent<NumberDisplay>();
 		for(int o = 0; o < 3; ++o)
 		{
 			Picture("Digit" + o, aCount.transform, 40f * o - 40f, 0f);
 		}
-		var aGuide = Node("ColorGuide", c, -470f, 50f).transform;
+		var aGuide = Node("ColorGuide", aCanvasT, -470f, 50f).transform;
 		for(int o = 0; o < 6; ++o)
 		{
 			Picture("Color" + o, aGuide, 30f * o - 75f, 0f);
 		}
-		var aResult = Picture("Result", c, 0f, 0f);
+		var aResult = Picture("Result", aCanvasT, 0f, 0f);
 		aResult.enabled = false;
 		aResult.gameObject.AddComponent<ResultDisplay>();
 		Set(aMasterController, "itsGameField", aFieldController);
-		Set(aMasterController, "itsQuitButton", Press("QuitButton", c, 470f, 300f, aMasterController.CommandQuit));
-		Set(aMasterController, "itsHelpButton", Press("HelpButton", c, 470f, 230f, aHelp.OpenHelp));
-		Set(aMasterController, "itsStartButton", Press("StartButton", c, 470f, 160f, aFieldController.CommandStart));
-		Set(aMasterController, "itsColorButton", Press("ColorButton", c, 470f, 90f, () => aSetting.OpenSetting(2)));
-		Set(aMasterController, "itsAudioButton", Press("AudioButton", c, 470f, 20f, () => aSetting.OpenSetting(0)));
-		Set(aMasterController, "itsWinSizeButton", Press("WinSizeButton", c, 470f, -50f, () => aSetting.OpenSetting(1)));
+		Set(aMasterController, "itsQuitButton", Press("QuitButton", aCanvasT, 470f, 300f, aMasterController.CommandQuit));
+		Set(aMasterController, "itsHelpButton", Press("HelpButton", aCanvasT, 470f, 230f, aHelp.OpenHelp));
+		Set(aMasterController, "itsStartButton", Press("StartButton", aCanvasT, 470f, 160f, aFieldController.CommandStart));
+		Set(aMasterController, "itsColorButton", Press("ColorButton", aCanvasT, 470f, 90f, () => aSetting.OpenSetting(2)));
+		Set(aMasterController, "itsAudioButton", Press("AudioButton", aCanvasT, 470f, 20f, () => aSetting.OpenSetting(0)));
+		Set(aMasterController, "itsWinSizeButton", Press("WinSizeButton", aCanvasT, 470f, -50f, () => aSetting.OpenSetting(1)));
 		Set(aFieldController, "itsLoopCountDisplay", aCount.GetComponent<NumberDisplay>());
 		Set(aFieldController, "itsResultDisplay", aResult.GetComponent<ResultDisplay>());
-		Set(aFieldController, "itsTopButton", Press("NavTopButton", c, 380f, -250f, aFieldController.NavTop));
-		Set(aFieldController, "itsPrevButton", Press("NavPrevButton", c, 440f, -250f, aFieldController.NavPrev));
-		Set(aFieldController, "itsNextButton", Press("NavNextButton", c, 500f, -250f, aFieldController.NavNext));
-		Set(aFieldController, "itsLastButton", Press("NavLastButton", c, 560f, -250f, aFieldController.NavLast));
+		Set(aFieldController, "itsTopButton", Press("NavTopButton", aCanvasT, 380f, -250f, aFieldController.NavTop));
+		Set(aFieldController, "itsPrevButton", Press("NavPrevButton", aCanvasT, 440f, -250f, aFieldController.NavPrev));
+		Set(aFieldController, "itsNextButton", Press("NavNextButton", aCanvasT, 500f, -250f, aFieldController.NavNext));
+		Set(aFieldController, "itsLastButton", Press("NavLastButton", aCanvasT, 560f, -250f, aFieldController.NavLast));
 
-		var aHelpPanel = Panel("HelpPanel", c, true);
+		var aHelpPanel = Panel("HelpPanel", aCanvasT, true);
 		Picture("HelpFrame", aHelpPanel, 0f, 0f);
 		var aTabButtons = new UiButtonSwitcher[4];
 		for(int o = 0; o < 4; ++o)
@@ -184,7 +184,7 @@ public static class Scene
 		Picture("HelpContent", aHelpPanel, 0f, -30f);
 		Picture("HelpLabel", aHelpPanel, 0f, 310f);
 
-		var aSettingPanel = Panel("SettingPanel", c, true);
+		var aSettingPanel = Panel("SettingPanel", aCanvasT, true);
 		var aColorPanel = Panel("ColorSetting", aSettingPanel);
 		Picture("ColorLabel", aColorPanel, 0f, 250f);
 		for(int o = 0; o < 3; ++o)
@@ -236,7 +236,7 @@ public static class Scene
 		Set(aSetting, "itsCloseButton", new[] { aCloseA, aCloseW, aCloseC });
 
 		var aFader = Node("Fader", null, 0f, 0f, -10f);
-		aFader.transform.localScale = c.localScale;
+		aFader.transform.localScale = aCanvasT.localScale;
 		aFader.AddComponent<Image>().color = new Color(0f, 0f, 0f);
 		aFader.AddComponent<BoxCollider2D>().size = new Vector2(4000f, 4000f);
 		aFader.AddComponent<GlobalFader>();
