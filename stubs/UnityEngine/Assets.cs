@@ -7,7 +7,7 @@ namespace UnityEngine
 {
 	public enum TextureFormat { RGBA32 }
 
-	public enum SpriteMeshType { FullRect, Tight }
+	public enum SpriteMeshType { FullRect }
 
 	public class Texture2D : Object
 	{
@@ -30,11 +30,10 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType) =>
-			new Sprite { texture = texture, rect = rect };
+			new Sprite { rect = rect };
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border) =>
 			Create(texture, rect, pivot, pixelsPerUnit, extrude, meshType);
