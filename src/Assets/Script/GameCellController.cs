@@ -147,7 +147,7 @@ public class GameCellController: MonoBehaviour
 		new int[]{ -1, -1, -1, -1 },
 		new int[]{ -1, -1, -1, -1 },
 	};
-	static readonly int[]	itsLengthTable = new int[]{ 2,3, 2,3, 2,3, 2,3, 3,3,3,3,3, 0};
+	static readonly int[]	itsLengthTable = new int[]{ 2,3, 2,3, 2,3, 2,3, 3,3,3,3, 0};
 
 	static GameCellController[]	itsInstanceTable = new GameCellController[24*24];
 	static int	itsInstanceCount = 0;
