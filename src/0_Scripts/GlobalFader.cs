@@ -48,7 +48,7 @@ public class GlobalFader : MonoBehaviour {
 
 	public static void SetStartAction(float theFadeTime, System.Action theDoneSignal)
 	{
-		if ( (int)itsPhase <= (int)enumFaderPhase.DELAY	) {
+		if ( itsPhase <= enumFaderPhase.DELAY	) {
 			itsStartFadeInTime	= theFadeTime;
 			itsDoneSignal		= theDoneSignal;
 		}
@@ -56,7 +56,7 @@ public class GlobalFader : MonoBehaviour {
 
 	public static void SetStartDelegate(System.Action theDoneSignal)
 	{
-		if ( (int)itsPhase <= (int)enumFaderPhase.DELAY	) {
+		if ( itsPhase <= enumFaderPhase.DELAY	) {
 			itsDoneSignal = theDoneSignal;
 		}
 	}
@@ -171,8 +171,7 @@ public class GlobalFader : MonoBehaviour {
 		yield return null;
 		while ( theRate<1	) {
 			theRate += itsFadeSpeed * Time.deltaTime;
-			Color theColor = Color.Lerp(theStartColor, itsFadeColor, theRate);
-			itsImage.color = theColor;
+			itsImage.color = Color.Lerp(theStartColor, itsFadeColor, theRate);
 			yield return null;
 		}
 		itsPhase = enumFaderPhase.CLOSE;
