@@ -223,7 +223,7 @@ public class GameFieldController : MonoBehaviour {
 				for (y = 0; y < 2; y++) {
 					for (x = 0; x < 2; x++) {
 						int		p = (aRow * 2 + y) * 24 + aCol * 2 + x;
-						itsGameTable [p] = ((byte) startColor [y * 2 + x],
+						itsGameTable [p] = (startColor [y * 2 + x],
 							(byte) z, initialColor [z]);
 					}
 				}
