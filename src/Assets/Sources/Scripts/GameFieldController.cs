@@ -171,7 +171,7 @@ public class GameFieldController : MonoBehaviour {
 	private void	MakeQuestion ()
 	{
 		byte[]	initialColor = new byte[144];
-		byte[]	startColor = { 5, 3, 7, 1 };
+		byte[]	startType = { 5, 3, 7, 1 };
 		int		goalColor;
 
 		void	MakeQuestionSub (int theLeft, int theTop, int theWidth, int theHeight, int theDepth)
@@ -223,7 +223,7 @@ public class GameFieldController : MonoBehaviour {
 				for (y = 0; y < 2; y++) {
 					for (x = 0; x < 2; x++) {
 						int		p = (aRow * 2 + y) * 24 + aCol * 2 + x;
-						itsGameTable [p] = (startColor [y * 2 + x],
+						itsGameTable [p] = (startType [y * 2 + x],
 							(byte) z, initialColor [z]);
 					}
 				}
