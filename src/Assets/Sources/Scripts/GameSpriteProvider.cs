@@ -46,17 +46,17 @@ public class GameSpriteProvider : MonoBehaviour {
 		Vector2	center = new Vector2 (0.5f, 0.5f);
 		Vector4	border9 = new Vector4 (12.0f, 12.0f, 12.0f, 12.0f);
 		Rect	theRect;
-		float	ppu36 = 40.0f;
-		float	ppu32 = 200.0f;
+		float	ppu40 = 40.0f;
+		float	ppu200 = 200.0f;
 		uint	extrude = 0;
 		SpriteMeshType	normal = SpriteMeshType.FullRect;
 
 		theRect = new Rect (1.0f, 1.0f, 40.0f, 40.0f);
 		itsLoopSprites [0] = Sprite.Create (itsBaseTexture, theRect,
-			center, ppu36, extrude, normal);
+			center, ppu40, extrude, normal);
 		theRect.x = 43.0f;
 		itsLoopSprites [1] = Sprite.Create (itsBaseTexture, theRect,
-			center, ppu36, extrude, normal);
+			center, ppu40, extrude, normal);
 
 		theRect.width = 30.0f;
 		theRect.height = 30.0f;
@@ -64,7 +64,7 @@ public class GameSpriteProvider : MonoBehaviour {
 		for (int x = 0; x < 4; x++) {
 			theRect.y = 224.0f - x * 32.0f;
 			itsColorButtonSprites [x] = Sprite.Create (itsBaseTexture, theRect,
-				center, ppu32, extrude, normal, border9);
+				center, ppu200, extrude, normal, border9);
 		}
 
 		theRect.width = 60.0f;
@@ -74,7 +74,7 @@ public class GameSpriteProvider : MonoBehaviour {
 			for (int x = 0; x < 4; x++) {
 				theRect.y = 194.0f - x * 64.0f;
 				itsButtonSprites [y * 4 + x] = Sprite.Create (itsBaseTexture, theRect,
-					center, ppu32, extrude, normal);
+					center, ppu200, extrude, normal);
 			}
 		}
 
@@ -84,15 +84,15 @@ public class GameSpriteProvider : MonoBehaviour {
 		for (int y = 0; y < 12; y++) {
 			theRect.x = 1.0f + y * 37.0f;
 			itsDigitSprites [y] = Sprite.Create (itsBaseTexture, theRect,
-				center, ppu32, extrude, normal);
+				center, ppu200, extrude, normal);
 		}
 
 		itsResultSprites [0] = Sprite.Create (itsBaseTexture,
 			new Rect (2.0f, 258.0f, 508.0f, 252.0f),
-			center, ppu32, extrude, normal);
+			center, ppu200, extrude, normal);
 		itsResultSprites [1] = Sprite.Create (itsBaseTexture,
 			new Rect (514.0f, 258.0f, 508.0f, 252.0f),
-			center, ppu32, extrude, normal);
+			center, ppu200, extrude, normal);
 
 		theRect.width = 28.0f;
 		theRect.height = 28.0f;
@@ -100,66 +100,66 @@ public class GameSpriteProvider : MonoBehaviour {
 		for (int y = 0; y < 5; y++) {
 			theRect.x = 354.0f + y * 32.0f;
 			itsTabFrameSprites [y] = Sprite.Create (itsBaseTexture, theRect,
-				center, ppu32, extrude, normal, border9);
+				center, ppu200, extrude, normal, border9);
 		}
 
 		itsSliderSprites [0] = Sprite.Create (itsBaseTexture,
 			new Rect (354.0f, 2.0f, 36.0f, 36.0f),
-			center, ppu32, extrude, normal, border9);
+			center, ppu200, extrude, normal, border9);
 		itsSliderSprites [1] = itsSliderSprites [0];
 		itsSliderSprites [2] = Sprite.Create (itsBaseTexture,
 			new Rect (396.0f, 4.0f, 32.0f, 32.0f),
-			center, ppu32, extrude, normal);
+			center, ppu200, extrude, normal);
 
 		itsToggleSprites [0] = Sprite.Create (itsBaseTexture,
 			new Rect (436.0f, 4.0f, 32.0f, 32.0f),
-			center, ppu32, extrude, normal);
+			center, ppu200, extrude, normal);
 		itsToggleSprites [1] = Sprite.Create (itsBaseTexture,
 			new Rect (484.0f, 12.0f, 16.0f, 16.0f),
-			center, ppu32, extrude, normal);
+			center, ppu200, extrude, normal);
 
 		itsColorToggleLabelSprites [0] = Sprite.Create (itsBaseTexture,
 			new Rect (2.0f, 134.0f, 92.0f, 28.0f),
-			center, ppu32, extrude, normal);
+			center, ppu200, extrude, normal);
 		itsColorToggleLabelSprites [1] = Sprite.Create (itsBaseTexture,
 			new Rect (98.0f, 134.0f, 92.0f, 28.0f),
-			center, ppu32, extrude, normal);
+			center, ppu200, extrude, normal);
 		itsColorToggleLabelSprites [2] = Sprite.Create (itsBaseTexture,
 			new Rect (194.0f, 134.0f, 92.0f, 28.0f),
-			center, ppu32, extrude, normal);
+			center, ppu200, extrude, normal);
 
 		itsUiFrameSprite = Sprite.Create (itsBaseTexture,
 			new Rect (86.0f, 34.0f, 28.0f, 28.0f),
-			center, ppu32, extrude, normal, border9);
+			center, ppu200, extrude, normal, border9);
 
 		itsColorMarkSprite =  Sprite.Create (itsBaseTexture,
 			new Rect (86.0f, 66.0f, 28.0f, 12.0f),
-			center, ppu32, extrude, normal);
+			center, ppu200, extrude, normal);
 
 		itsWinSizeLabelSprite =  Sprite.Create (itsBaseTexture,
 			new Rect (2.0f, 166.0f, 220.0f, 28.0f),
-			center, ppu32, extrude, normal);
+			center, ppu200, extrude, normal);
 		itsAudioLabelSprite =  Sprite.Create (itsBaseTexture,
 			new Rect (226.0f, 166.0f, 60.0f, 28.0f),
-			center, ppu32, extrude, normal);
+			center, ppu200, extrude, normal);
 		itsColorLabelSprite =  Sprite.Create (itsBaseTexture,
 			new Rect (290.0f, 166.0f, 124.0f, 28.0f),
-			center, ppu32, extrude, normal);
+			center, ppu200, extrude, normal);
 
 		itsColorGuideSprite =  Sprite.Create (itsBaseTexture,
 			new Rect (306.0f, 0.0f, 30.0f, 60.0f),
-			center, ppu32, extrude, normal);
+			center, ppu200, extrude, normal);
 		itsColorSampleSprite =  Sprite.Create (itsBaseTexture,
 			new Rect (2.0f, 44.0f, 60.0f, 60.0f),
-			center, ppu32, extrude, normal);
+			center, ppu200, extrude, normal);
 
 		itsTitleSprite = Sprite.Create (itsBaseTexture,
 			new Rect (118.0f, 0.0f, 188.0f, 64.0f),
-			center, ppu32, extrude, normal);
+			center, ppu200, extrude, normal);
 
 		itsPlaneSprite = Sprite.Create (itsBaseTexture,
 			new Rect (86.0f, 2.0f, 28.0f, 28.0f),
-			center, ppu32, extrude, normal, border9);
+			center, ppu200, extrude, normal, border9);
 	}
 
 	public static Sprite[] GetLoop ()
