@@ -23,12 +23,10 @@ public class UiSpriteUtil
 
 	public static void SetupTogglesT(Transform theGroup, Sprite[] theSprites)
 	{
-		Transform aToggle;
 		var aToggleSet = theGroup.GetComponentsInChildren<Toggle>(true);
 		foreach(var aToggleComponent in aToggleSet)
 		{
-			aToggle = aToggleComponent.transform;
-			SetupToggleT(aToggle, theSprites);
+			SetupToggleT(aToggleComponent.transform, theSprites);
 		}
 	}
 
