@@ -296,18 +296,18 @@ public class GameFieldController : MonoBehaviour {
 	{
 		int[]	reachArray = new int[144];
 		(int, int, int)	theStat;
-		int	theLoopCount;
+		int	theLoopLength;
 		int	theLoopReach;
 		int	theTotalReach;
 
-		theLoopCount = 0;
+		theLoopLength = 0;
 		theLoopReach = 0;
 		theTotalReach = 0;
 
 		Array.Fill (reachArray, 0);
 		for (int p = 0; p < 576; p++) {
 			theStat = itsGameCell [p].GetStat ();
-			theLoopCount += theStat.Item1;
+			theLoopLength += theStat.Item1;
 			reachArray [theStat.Item2]++;
 			theTotalReach += theStat.Item3;
 		}
